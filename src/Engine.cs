@@ -778,7 +778,7 @@ namespace Notebook_Shooter
                 // BackToFront sorting means draw order here does not decide layering; each
                 // sprite's layer depth does. This is why the HUD can be drawn before the
                 // background.
-                spriteBatch.Begin(SpriteBlendMode.AlphaBlend, SpriteSortMode.BackToFront, SaveStateMode.None);
+                spriteBatch.Begin(SpriteSortMode.BackToFront, BlendState.AlphaBlend);
 
                 if (currentState == GameStates.Menu)
                 {
