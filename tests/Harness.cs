@@ -1,0 +1,168 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Runtime.InteropServices;
+using Microsoft.Xna.Framework;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Notebook_Shooter.Tests
+{
+    /// <summary>
+    /// A gamepad for the game, made with SDL's virtual joystick. The first one attached is
+    /// PlayerIndex.One, the second Two, and so on.
+    /// </summary>
+    public class VirtualPad
+    {
+        public const int A = 0, B = 1, X = 2, Y = 3, Back = 4, Start = 6;
+        public const int DPadUp = 11, DPadDown = 12, DPadLeft = 13, DPadRight = 14;
+        public const int LeftX = 0, LeftY = 1, RightX = 2, RightY = 3, TriggerRight = 5;
+
+        const string Sdl = "libSDL2-2.0.so.0";
+        [DllImport(Sdl)] static extern int SDL_JoystickAttachVirtual(int type, int naxes, int nbuttons, int nhats);
+        [DllImport(Sdl)] static extern IntPtr SDL_JoystickOpen(int deviceIndex);
+        [DllImport(Sdl)] static extern int SDL_JoystickSetVirtualButton(IntPtr joystick, int button, byte value);
+        [DllImport(Sdl)] static extern int SDL_JoystickSetVirtualAxis(IntPtr joystick, int axis, short value);
+
+        readonly IntPtr handle;
+
+        public VirtualPad()
+        {
+            handle = SDL_JoystickOpen(SDL_JoystickAttachVirtual(1, 6, 15, 0));
+            Assert.NotEqual(IntPtr.Zero, handle);
+        }
+
+        public void Hold(int button, bool down = true)
+        {
+            SDL_JoystickSetVirtualButton(handle, button, (byte)(down ? 1 : 0));
+        }
+
+        public void Axis(int axis, short value)
+        {
+            SDL_JoystickSetVirtualAxis(handle, axis, value);
+        }
+
+        /// <summary>
+        /// Presses a button for a few frames and lets it go again.
+        /// </summary>
+        public IEnumerable Tap(int button)
+        {
+            Hold(button);
+            yield return Harness.Frames(3);
+            Hold(button, false);
+            yield return Harness.Frames(3);
+        }
+    }
+
+    /// <summary>
+    /// Steps a test's script once a frame, after the engine's own Update, as a component of the
+    /// game. A step that yields an IEnumerable runs it first; a step that yields null waits a
+    /// frame.
+    /// </summary>
+    public class Script : GameComponent
+    {
+        readonly Stack<IEnumerator> steps = new Stack<IEnumerator>();
+        public Exception failure;
+        public int frames;
+
+        public Script(Game game, IEnumerable script) : base(game)
+        {
+            steps.Push(script.GetEnumerator());
+        }
+
+        public override void Update(GameTime gameTime)
+        {
+            try
+            {
+                if (++frames > 20000)
+                {
+                    throw new TimeoutException("the script ran too long");
+                }
+                while (steps.Count > 0)
+                {
+                    if (!steps.Peek().MoveNext())
+                    {
+                        steps.Pop();
+                        continue;
+                    }
+                    if (steps.Peek().Current is IEnumerable inner)
+                    {
+                        steps.Push(inner.GetEnumerator());
+                        continue;
+                    }
+                    return;
+                }
+                Game.Exit();
+            }
+            catch (Exception e)
+            {
+                failure = e;
+                Game.Exit();
+            }
+        }
+    }
+
+    public static class Harness
+    {
+        /// <summary>
+        /// Creates and runs the real Engine as Program does, with the given number of pads, until
+        /// the script ends; a failure in the script fails the test.
+        /// </summary>
+        public static void Run(int padCount, Func<Engine, VirtualPad[], IEnumerable> script)
+        {
+            Engine game = new Engine();
+            VirtualPad[] pads = new VirtualPad[padCount];
+            for (int i = 0; i < padCount; i++)
+            {
+                pads[i] = new VirtualPad();
+            }
+            Script runner = new Script(game, script(game, pads));
+            game.Components.Add(runner);
+            game.Run();
+            if (runner.failure != null)
+            {
+                throw new Exception("script failed at frame " + runner.frames, runner.failure);
+            }
+        }
+
+        public static IEnumerable Frames(int count)
+        {
+            for (int i = 0; i < count; i++)
+            {
+                yield return null;
+            }
+        }
+
+        /// <summary>
+        /// Waits until the condition holds, failing after the given number of frames.
+        /// </summary>
+        public static IEnumerable Until(Func<bool> condition, int frames, string what)
+        {
+            for (int i = 0; !condition(); i++)
+            {
+                if (i >= frames)
+                {
+                    throw new TimeoutException("never saw: " + what);
+                }
+                yield return null;
+            }
+        }
+
+        /// <summary>
+        /// From the start, the first pad skips the intro, joins on the title with A and plays
+        /// through the two tutorial pages into the game.
+        /// </summary>
+        public static IEnumerable ToPlay(Engine game, VirtualPad pad)
+        {
+            yield return Until(() => game.currentState == Engine.GameStates.Intro && game.introTimer < 390, 100, "the intro");
+            yield return pad.Tap(VirtualPad.A);
+            yield return Until(() => game.currentState == Engine.GameStates.Menu, 30, "the title menu");
+            yield return pad.Tap(VirtualPad.A);
+            yield return Until(() => game.currentState == Engine.GameStates.Tutorial, 30, "the tutorial");
+            yield return pad.Tap(VirtualPad.A);
+            yield return pad.Tap(VirtualPad.A);
+            yield return Until(() => game.currentState == Engine.GameStates.Playing, 30, "play");
+        }
+    }
+}
