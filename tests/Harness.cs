@@ -24,6 +24,9 @@ namespace Notebook_Shooter.Tests
         [DllImport(Sdl)] static extern IntPtr SDL_JoystickOpen(int deviceIndex);
         [DllImport(Sdl)] static extern int SDL_JoystickSetVirtualButton(IntPtr joystick, int button, byte value);
         [DllImport(Sdl)] static extern int SDL_JoystickSetVirtualAxis(IntPtr joystick, int axis, short value);
+        [DllImport(Sdl)] static extern int SDL_NumJoysticks();
+        [DllImport(Sdl)] static extern bool SDL_JoystickIsVirtual(int deviceIndex);
+        [DllImport(Sdl)] static extern int SDL_JoystickDetachVirtual(int deviceIndex);
 
         readonly IntPtr handle;
 
@@ -31,6 +34,20 @@ namespace Notebook_Shooter.Tests
         {
             handle = SDL_JoystickOpen(SDL_JoystickAttachVirtual(1, 6, 15, 0));
             Assert.NotEqual(IntPtr.Zero, handle);
+        }
+
+        /// <summary>
+        /// Unplugs the pads an earlier game in this process left, so the next ones are One, Two...
+        /// </summary>
+        public static void DetachAll()
+        {
+            for (int i = SDL_NumJoysticks() - 1; i >= 0; i--)
+            {
+                if (SDL_JoystickIsVirtual(i))
+                {
+                    SDL_JoystickDetachVirtual(i);
+                }
+            }
         }
 
         public void Hold(int button, bool down = true)
@@ -41,6 +58,18 @@ namespace Notebook_Shooter.Tests
         public void Axis(int axis, short value)
         {
             SDL_JoystickSetVirtualAxis(handle, axis, value);
+        }
+
+        /// <summary>
+        /// Pulls the right trigger for a few frames and lets it go; a trigger at rest is at the
+        /// axis' lowest value.
+        /// </summary>
+        public IEnumerable Pull(int frames)
+        {
+            Axis(TriggerRight, 32767);
+            yield return Harness.Frames(frames);
+            Axis(TriggerRight, -32768);
+            yield return null;
         }
 
         /// <summary>
@@ -112,6 +141,7 @@ namespace Notebook_Shooter.Tests
         public static void Run(int padCount, Func<Engine, VirtualPad[], IEnumerable> script)
         {
             Engine game = new Engine();
+            VirtualPad.DetachAll();
             VirtualPad[] pads = new VirtualPad[padCount];
             for (int i = 0; i < padCount; i++)
             {
@@ -158,6 +188,7 @@ namespace Notebook_Shooter.Tests
             yield return Until(() => game.currentState == Engine.GameStates.Intro && game.introTimer < 390, 100, "the intro");
             yield return pad.Tap(VirtualPad.A);
             yield return Until(() => game.currentState == Engine.GameStates.Menu, 30, "the title menu");
+            yield return Until(() => game.title.timeDelayMilliseconds <= 0, 60, "the menu's delay");
             yield return pad.Tap(VirtualPad.A);
             yield return Until(() => game.currentState == Engine.GameStates.Tutorial, 30, "the tutorial");
             yield return pad.Tap(VirtualPad.A);
