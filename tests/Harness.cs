@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
 using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Input;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -15,8 +16,10 @@ namespace Notebook_Shooter.Tests
     /// </summary>
     public class VirtualPad
     {
-        public const int A = 0, B = 1, X = 2, Y = 3, Back = 4, Start = 6;
-        public const int DPadUp = 11, DPadDown = 12, DPadLeft = 13, DPadRight = 14;
+        // SDL's button numbers are the places in this list.
+        static readonly Buttons[] sdlButtons = { Buttons.A, Buttons.B, Buttons.X, Buttons.Y, Buttons.Back, Buttons.BigButton,
+            Buttons.Start, Buttons.LeftStick, Buttons.RightStick, Buttons.LeftShoulder, Buttons.RightShoulder,
+            Buttons.DPadUp, Buttons.DPadDown, Buttons.DPadLeft, Buttons.DPadRight };
         public const int LeftX = 0, LeftY = 1, RightX = 2, RightY = 3, TriggerRight = 5;
 
         const string Sdl = "libSDL2-2.0.so.0";
@@ -29,9 +32,11 @@ namespace Notebook_Shooter.Tests
         [DllImport(Sdl)] static extern int SDL_JoystickDetachVirtual(int deviceIndex);
 
         readonly IntPtr handle;
+        readonly PlayerIndex index;
 
-        public VirtualPad()
+        public VirtualPad(PlayerIndex index)
         {
+            this.index = index;
             handle = SDL_JoystickOpen(SDL_JoystickAttachVirtual(1, 6, 15, 0));
             Assert.NotEqual(IntPtr.Zero, handle);
         }
@@ -50,9 +55,9 @@ namespace Notebook_Shooter.Tests
             }
         }
 
-        public void Hold(int button, bool down = true)
+        public void Hold(Buttons button, bool down = true)
         {
-            SDL_JoystickSetVirtualButton(handle, button, (byte)(down ? 1 : 0));
+            SDL_JoystickSetVirtualButton(handle, Array.IndexOf(sdlButtons, button), (byte)(down ? 1 : 0));
         }
 
         public void Axis(int axis, short value)
@@ -67,20 +72,31 @@ namespace Notebook_Shooter.Tests
         public IEnumerable Pull(int frames)
         {
             Axis(TriggerRight, 32767);
+            yield return Seen(() => GamePad.GetState(index).Triggers.Right == 1);
             yield return Harness.Frames(frames);
             Axis(TriggerRight, -32768);
-            yield return null;
+            yield return Seen(() => GamePad.GetState(index).Triggers.Right == 0);
         }
 
         /// <summary>
         /// Presses a button for a few frames and lets it go again.
         /// </summary>
-        public IEnumerable Tap(int button)
+        public IEnumerable Tap(Buttons button)
         {
             Hold(button);
-            yield return Harness.Frames(3);
+            yield return Seen(() => GamePad.GetState(index).IsButtonDown(button));
             Hold(button, false);
-            yield return Harness.Frames(3);
+            yield return Seen(() => GamePad.GetState(index).IsButtonUp(button));
+        }
+
+        /// <summary>
+        /// SDL applies a pad's state between frames, and a slow frame can be followed by several
+        /// updates in one go, so a script waits for the game to see it rather than counting frames.
+        /// </summary>
+        static IEnumerable Seen(Func<bool> seen)
+        {
+            yield return Harness.Until(seen, 60, "the pad's state");
+            yield return null;
         }
     }
 
@@ -145,7 +161,7 @@ namespace Notebook_Shooter.Tests
             VirtualPad[] pads = new VirtualPad[padCount];
             for (int i = 0; i < padCount; i++)
             {
-                pads[i] = new VirtualPad();
+                pads[i] = new VirtualPad((PlayerIndex)i);
             }
             Script runner = new Script(game, script(game, pads));
             game.Components.Add(runner);
@@ -186,13 +202,13 @@ namespace Notebook_Shooter.Tests
         public static IEnumerable ToPlay(Engine game, VirtualPad pad)
         {
             yield return Until(() => game.currentState == Engine.GameStates.Intro && game.introTimer < 390, 100, "the intro");
-            yield return pad.Tap(VirtualPad.A);
+            yield return pad.Tap(Buttons.A);
             yield return Until(() => game.currentState == Engine.GameStates.Menu, 30, "the title menu");
             yield return Until(() => game.title.timeDelayMilliseconds <= 0, 60, "the menu's delay");
-            yield return pad.Tap(VirtualPad.A);
+            yield return pad.Tap(Buttons.A);
             yield return Until(() => game.currentState == Engine.GameStates.Tutorial, 30, "the tutorial");
-            yield return pad.Tap(VirtualPad.A);
-            yield return pad.Tap(VirtualPad.A);
+            yield return pad.Tap(Buttons.A);
+            yield return pad.Tap(Buttons.A);
             yield return Until(() => game.currentState == Engine.GameStates.Playing, 30, "play");
         }
     }

@@ -1,6 +1,7 @@
 using System.Collections;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.GamerServices;
+using Microsoft.Xna.Framework.Input;
 using Xunit;
 
 namespace Notebook_Shooter.Tests
@@ -79,18 +80,18 @@ namespace Notebook_Shooter.Tests
         {
             yield return Harness.ToPlay(game, pad);
             Player player = game.player[0];
-            yield return pad.Tap(VirtualPad.DPadRight);
+            yield return pad.Tap(Buttons.DPadRight);
             Assert.Equal(Player.ammoType.Pistol, player.currentWeapon);
 
             player.machineLevel = 1;
             player.rocketLevel = 1;
-            yield return pad.Tap(VirtualPad.DPadRight);
+            yield return pad.Tap(Buttons.DPadRight);
             Assert.Equal(Player.ammoType.Machinegun, player.currentWeapon);
-            yield return pad.Tap(VirtualPad.DPadLeft);
+            yield return pad.Tap(Buttons.DPadLeft);
             Assert.Equal(Player.ammoType.Machinegun, player.currentWeapon);
-            yield return pad.Tap(VirtualPad.DPadDown);
+            yield return pad.Tap(Buttons.DPadDown);
             Assert.Equal(Player.ammoType.Rocket, player.currentWeapon);
-            yield return pad.Tap(VirtualPad.DPadUp);
+            yield return pad.Tap(Buttons.DPadUp);
             Assert.Equal(Player.ammoType.Pistol, player.currentWeapon);
         }
 
@@ -130,7 +131,7 @@ namespace Notebook_Shooter.Tests
             Assert.Equal("Dead!", game.hud.pressStartStrings[0]);
 
             // A dead player cannot join again with Start.
-            yield return pad.Tap(VirtualPad.Start);
+            yield return pad.Tap(Buttons.Start);
             Assert.False(player.isPlaying);
         }
 
@@ -148,12 +149,11 @@ namespace Notebook_Shooter.Tests
             player.money = 998;
             yield return EnemyAhead(game, player, 200);
             FirstEnemy(game).health = 1;
-            yield return pad.Tap(VirtualPad.X);
             yield return pad.Pull(3);
             yield return Harness.Until(() => game.currentState == Engine.GameStates.Trial, 60, "the trial screen");
             Assert.Equal(1000, player.money);
 
-            yield return pad.Tap(VirtualPad.B);
+            yield return pad.Tap(Buttons.B);
             Assert.Equal(Engine.GameStates.Playing, game.currentState);
             Assert.False(game.isPaused);
             // Cash stays stopped, and the screen does not come back in this game.

@@ -1,4 +1,5 @@
 using System.Collections;
+using Microsoft.Xna.Framework.Input;
 using Xunit;
 
 namespace Notebook_Shooter.Tests
@@ -28,7 +29,7 @@ namespace Notebook_Shooter.Tests
         IEnumerable PadScript(Engine game, VirtualPad pad)
         {
             yield return Harness.Frames(10);
-            yield return pad.Tap(VirtualPad.A);
+            yield return pad.Tap(Buttons.A);
             Assert.Equal(Engine.GameStates.Menu, game.currentState);
             // The title is drawn with its five entries.
             yield return Harness.Frames(40);
