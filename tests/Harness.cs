@@ -101,6 +101,37 @@ namespace Notebook_Shooter.Tests
     }
 
     /// <summary>
+    /// Arrow keys for the title menu, pushed into SDL's event queue as the window would get them.
+    /// </summary>
+    public static class VirtualKeyboard
+    {
+        [DllImport("libSDL2-2.0.so.0")] static extern int SDL_PushEvent(byte[] sdlEvent);
+
+        static void Push(int type, Keys key)
+        {
+            int scancode = key == Keys.Up ? 82 : 81;
+            byte[] sdlEvent = new byte[56];
+            BitConverter.GetBytes(type).CopyTo(sdlEvent, 0);
+            sdlEvent[12] = (byte)(type == 0x300 ? 1 : 0);
+            BitConverter.GetBytes(scancode).CopyTo(sdlEvent, 16);
+            BitConverter.GetBytes(scancode | 1 << 30).CopyTo(sdlEvent, 20);
+            SDL_PushEvent(sdlEvent);
+        }
+
+        /// <summary>
+        /// Presses Up or Down until the game sees it, then lets it go.
+        /// </summary>
+        public static IEnumerable Tap(Keys key)
+        {
+            Push(0x300, key);
+            yield return Harness.Until(() => Keyboard.GetState().IsKeyDown(key), 60, "the key");
+            yield return null;
+            Push(0x301, key);
+            yield return Harness.Until(() => Keyboard.GetState().IsKeyUp(key), 60, "the key let go");
+        }
+    }
+
+    /// <summary>
     /// Steps a test's script once a frame, after the engine's own Update, as a component of the
     /// game. A step that yields an IEnumerable runs it first; a step that yields null waits a
     /// frame.
@@ -110,6 +141,7 @@ namespace Notebook_Shooter.Tests
         readonly Stack<IEnumerator> steps = new Stack<IEnumerator>();
         public Exception failure;
         public int frames;
+        public bool finished;
 
         public Script(Game game, IEnumerable script) : base(game)
         {
@@ -138,6 +170,7 @@ namespace Notebook_Shooter.Tests
                     }
                     return;
                 }
+                finished = true;
                 Game.Exit();
             }
             catch (Exception e)
@@ -152,9 +185,10 @@ namespace Notebook_Shooter.Tests
     {
         /// <summary>
         /// Creates and runs the real Engine as Program does, with the given number of pads, until
-        /// the script ends; a failure in the script fails the test.
+        /// the script ends; a failure in the script fails the test, and so does a game that stops
+        /// before the script's end, unless the script is to make it exit.
         /// </summary>
-        public static void Run(int padCount, Func<Engine, VirtualPad[], IEnumerable> script)
+        public static void Run(int padCount, Func<Engine, VirtualPad[], IEnumerable> script, bool expectExit = false)
         {
             Engine game = new Engine();
             VirtualPad.DetachAll();
@@ -170,6 +204,7 @@ namespace Notebook_Shooter.Tests
             {
                 throw new Exception("script failed at frame " + runner.frames, runner.failure);
             }
+            Assert.True(runner.finished != expectExit, expectExit ? "the game did not exit" : "the game stopped early");
         }
 
         public static IEnumerable Frames(int count)
@@ -196,15 +231,31 @@ namespace Notebook_Shooter.Tests
         }
 
         /// <summary>
-        /// From the start, the first pad skips the intro, joins on the title with A and plays
-        /// through the two tutorial pages into the game.
+        /// From the start, the pad skips the intro and waits for the title menu to take input.
         /// </summary>
-        public static IEnumerable ToPlay(Engine game, VirtualPad pad)
+        public static IEnumerable ToMenu(Engine game, VirtualPad pad)
         {
             yield return Until(() => game.currentState == Engine.GameStates.Intro && game.introTimer < 390, 100, "the intro");
             yield return pad.Tap(Buttons.A);
             yield return Until(() => game.currentState == Engine.GameStates.Menu, 30, "the title menu");
+            yield return MenuReady(game);
+        }
+
+        /// <summary>
+        /// Waits out the menu's delay between two inputs.
+        /// </summary>
+        public static IEnumerable MenuReady(Engine game)
+        {
             yield return Until(() => game.title.timeDelayMilliseconds <= 0, 60, "the menu's delay");
+        }
+
+        /// <summary>
+        /// From the start, the first pad joins on the title with A and plays through the two
+        /// tutorial pages into the game.
+        /// </summary>
+        public static IEnumerable ToPlay(Engine game, VirtualPad pad)
+        {
+            yield return ToMenu(game, pad);
             yield return pad.Tap(Buttons.A);
             yield return Until(() => game.currentState == Engine.GameStates.Tutorial, 30, "the tutorial");
             yield return pad.Tap(Buttons.A);

@@ -114,7 +114,7 @@ namespace Notebook_Shooter.Tests
             Assert.False(player.isPlaying);
 
             // A new game starts from wave 1 with the player joined again.
-            yield return Harness.Until(() => game.title.timeDelayMilliseconds <= 0, 60, "the menu's delay");
+            yield return Harness.MenuReady(game);
             yield return pad.Tap(Buttons.A);
             Assert.Equal(Engine.GameStates.Playing, game.currentState);
             Assert.True(player.isPlaying);
