@@ -173,6 +173,8 @@ namespace Notebook_Shooter.Tests
         {
             yield return Harness.ToPlay(game, pad);
             Player player = game.player[0];
+            // No enemy comes to stop a bullet meanwhile.
+            game.waveSystem.pauseTimer = 1000;
             player.machineLevel = 1;
             player.currentWeapon = Player.ammoType.Machinegun;
             int[] fired = new int[2];
@@ -198,6 +200,7 @@ namespace Notebook_Shooter.Tests
         {
             yield return Harness.ToPlay(game, pad);
             Player player = game.player[0];
+            game.waveSystem.pauseTimer = 1000;
             player.shotgunLevel = 2;
             player.currentWeapon = Player.ammoType.Shotgun;
             int[] pellets = new int[2];
@@ -212,6 +215,7 @@ namespace Notebook_Shooter.Tests
             Assert.Equal(new[] { 3, 5 }, pellets);
 
             // A rocket's blast also takes an enemy beside the one it strikes.
+            game.waveSystem.pauseTimer = 0;
             player.rocketLevel = 1;
             player.currentWeapon = Player.ammoType.Rocket;
             yield return Harness.Until(() => game.enemyList.FindAll(e => e.isVisible).Count == 2, 400, "two enemies");

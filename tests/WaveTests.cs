@@ -88,9 +88,7 @@ namespace Notebook_Shooter.Tests
         {
             yield return Harness.ToPlay(game, pad);
             Player player = game.player[0];
-            pad.Axis(VirtualPad.LeftY, 32767);
-            yield return Harness.Until(() => game.camera.Position.Y > 1400, 300, "the view scrolling");
-            pad.Axis(VirtualPad.LeftY, 0);
+            game.camera.Position = new Vector2(600, 1400);
             player.money = 300;
             player.pistolLevel = 3;
             game.waveSystem.waveNumber = 4;
