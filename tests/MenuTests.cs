@@ -18,6 +18,19 @@ namespace Notebook_Shooter.Tests
             yield return pad.Tap(button);
         }
 
+        /// <summary>
+        /// Steps to an entry and chooses it with A.
+        /// </summary>
+        static IEnumerable Choose(Engine game, VirtualPad pad, params Buttons[] steps)
+        {
+            foreach (Buttons button in steps)
+            {
+                yield return Step(game, pad, button);
+            }
+            yield return Harness.MenuReady(game);
+            yield return pad.Tap(Buttons.A);
+        }
+
         [Fact]
         public void TitleMenuSlidesInAndStepsRoundWithPadAndArrowKeys()
         {
@@ -91,8 +104,7 @@ namespace Notebook_Shooter.Tests
             // For 600 ms the menu takes no choice, so the press that opened it selects nothing.
             yield return pad.Tap(Buttons.A);
             Assert.Equal(Engine.GameStates.Menu, game.currentState);
-            yield return Harness.MenuReady(game);
-            yield return pad.Tap(Buttons.A);
+            yield return Choose(game, pad);
             Assert.Equal(Engine.GameStates.Playing, game.currentState);
             Assert.False(game.isPaused);
             Assert.Equal(position, player.spritePosition);
@@ -115,16 +127,12 @@ namespace Notebook_Shooter.Tests
             TitleScreen title = game.title;
             yield return Harness.ToMenu(game, pad);
             // Unpaused, Upgrade only sounds the error and the title stays.
-            yield return Step(game, pad, Buttons.DPadDown);
-            yield return Harness.MenuReady(game);
-            yield return pad.Tap(Buttons.A);
+            yield return Choose(game, pad, Buttons.DPadDown);
             Assert.Equal(TitleScreen.TypeOfMenu.Title, title.menuType);
             Assert.Equal(Engine.GameStates.Menu, game.currentState);
             Assert.True(title.timeDelayMilliseconds > 0);
 
-            yield return Step(game, pad, Buttons.DPadUp);
-            yield return Harness.MenuReady(game);
-            yield return pad.Tap(Buttons.A);
+            yield return Choose(game, pad, Buttons.DPadUp);
             yield return pad.Tap(Buttons.A);
             yield return pad.Tap(Buttons.A);
             Assert.Equal(Engine.GameStates.Playing, game.currentState);
@@ -134,9 +142,7 @@ namespace Notebook_Shooter.Tests
             player.money = 550;
 
             yield return pad.Tap(Buttons.Start);
-            yield return Step(game, pad, Buttons.DPadDown);
-            yield return Harness.MenuReady(game);
-            yield return pad.Tap(Buttons.A);
+            yield return Choose(game, pad, Buttons.DPadDown);
             Assert.Equal(TitleScreen.TypeOfMenu.Upgrade, title.menuType);
             Assert.Equal(TitleScreen.MenuStates.First, title.menuState);
             Assert.Same(player, title.player);
@@ -162,8 +168,7 @@ namespace Notebook_Shooter.Tests
             Assert.Equal(0, player.money);
 
             // Without the cash, or at the top level, A buys nothing.
-            yield return Harness.MenuReady(game);
-            yield return pad.Tap(Buttons.A);
+            yield return Choose(game, pad);
             Assert.Equal(1, player.machineLevel);
             Assert.True(title.timeDelayMilliseconds > 0);
             player.pistolLevel = 6;
@@ -186,8 +191,7 @@ namespace Notebook_Shooter.Tests
             // Back leads to the title.
             yield return Step(game, pad, Buttons.DPadUp);
             Assert.Equal(TitleScreen.MenuStates.Fifth, title.menuState);
-            yield return Harness.MenuReady(game);
-            yield return pad.Tap(Buttons.A);
+            yield return Choose(game, pad);
             Assert.Equal(TitleScreen.TypeOfMenu.Title, title.menuType);
         }
 
@@ -200,10 +204,7 @@ namespace Notebook_Shooter.Tests
         IEnumerable HowToPlay(Engine game, VirtualPad pad)
         {
             yield return Harness.ToMenu(game, pad);
-            yield return Step(game, pad, Buttons.DPadDown);
-            yield return Step(game, pad, Buttons.DPadDown);
-            yield return Harness.MenuReady(game);
-            yield return pad.Tap(Buttons.A);
+            yield return Choose(game, pad, Buttons.DPadDown, Buttons.DPadDown);
             Assert.Equal(Engine.GameStates.Tutorial, game.currentState);
             Assert.Same(game.tutorial1Texture, game.currentTutorial);
             yield return pad.Tap(Buttons.A);
@@ -223,10 +224,7 @@ namespace Notebook_Shooter.Tests
         IEnumerable Credits(Engine game, VirtualPad pad)
         {
             yield return Harness.ToMenu(game, pad);
-            yield return Step(game, pad, Buttons.DPadUp);
-            yield return Step(game, pad, Buttons.DPadUp);
-            yield return Harness.MenuReady(game);
-            yield return pad.Tap(Buttons.A);
+            yield return Choose(game, pad, Buttons.DPadUp, Buttons.DPadUp);
             Assert.Equal(Engine.GameStates.Credits, game.currentState);
             yield return Harness.Frames(30);
             Assert.Equal(Engine.GameStates.Credits, game.currentState);
@@ -243,9 +241,7 @@ namespace Notebook_Shooter.Tests
         IEnumerable Exit(Engine game, VirtualPad pad)
         {
             yield return Harness.ToMenu(game, pad);
-            yield return Step(game, pad, Buttons.DPadUp);
-            yield return Harness.MenuReady(game);
-            yield return pad.Tap(Buttons.A);
+            yield return Choose(game, pad, Buttons.DPadUp);
             yield return Harness.Frames(30);
         }
 

@@ -1,4 +1,5 @@
 using System.Collections;
+using System.Collections.Generic;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Input;
@@ -22,6 +23,17 @@ namespace Notebook_Shooter.Tests
             yield return Harness.Until(() => FirstEnemy(game) != null, 300, "an enemy");
             FirstEnemy(game).spritePosition = player.spritePosition + new Vector2(distance, 0);
             FirstEnemy(game).rotation = MathHelper.Pi;
+        }
+
+        /// <summary>
+        /// Holds the trigger for a number of frames, then counts the bullets in flight and clears
+        /// them.
+        /// </summary>
+        static IEnumerable Shots(Player player, VirtualPad pad, int frames, List<int> counts)
+        {
+            yield return pad.Pull(frames);
+            counts.Add(player.bulletList.FindAll(b => b.isVisible).Count);
+            player.bulletList.ForEach(b => b.isVisible = false);
         }
 
         [Fact]
@@ -177,15 +189,10 @@ namespace Notebook_Shooter.Tests
             game.waveSystem.pauseTimer = 1000;
             player.machineLevel = 1;
             player.currentWeapon = Player.ammoType.Machinegun;
-            int[] fired = new int[2];
-            for (int run = 0; run < 2; run++)
-            {
-                yield return pad.Pull(60);
-                fired[run] = player.bulletList.FindAll(b => b.isVisible).Count;
-                player.bulletList.ForEach(b => b.isVisible = false);
-                player.machineLevel = 2;
-                yield return Harness.Frames(15);
-            }
+            List<int> fired = new List<int>();
+            yield return Shots(player, pad, 60, fired);
+            player.machineLevel = 2;
+            yield return Shots(player, pad, 60, fired);
             Assert.InRange(fired[0], 5, 7);
             Assert.InRange(fired[1], 8, 10);
         }
@@ -203,15 +210,10 @@ namespace Notebook_Shooter.Tests
             game.waveSystem.pauseTimer = 1000;
             player.shotgunLevel = 2;
             player.currentWeapon = Player.ammoType.Shotgun;
-            int[] pellets = new int[2];
-            for (int run = 0; run < 2; run++)
-            {
-                yield return pad.Pull(20);
-                pellets[run] = player.bulletList.FindAll(b => b.isVisible).Count;
-                player.bulletList.ForEach(b => b.isVisible = false);
-                player.shotgunLevel = 3;
-                yield return Harness.Frames(5);
-            }
+            List<int> pellets = new List<int>();
+            yield return Shots(player, pad, 20, pellets);
+            player.shotgunLevel = 3;
+            yield return Shots(player, pad, 20, pellets);
             Assert.Equal(new[] { 3, 5 }, pellets);
 
             // A rocket's blast also takes an enemy beside the one it strikes.
