@@ -20,6 +20,7 @@ namespace Notebook_Shooter
         // Frames of rest before a wave starts, while its number is shown.
         public int pauseTimer = 180;
         public int spawnDelay = 40;
+        // Engine's enemies, kept from Update so that resetWaveSystem can hide them.
         public List<Enemy> enemyList = new List<Enemy>();
         Random generator = new Random();
 
