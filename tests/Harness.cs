@@ -79,7 +79,7 @@ namespace Notebook_Shooter.Tests
         }
 
         /// <summary>
-        /// Presses a button for a few frames and lets it go again.
+        /// Presses a button until the game has seen it, and lets it go again.
         /// </summary>
         public IEnumerable Tap(Buttons button)
         {
