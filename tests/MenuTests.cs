@@ -99,6 +99,10 @@ namespace Notebook_Shooter.Tests
             Assert.Equal(Engine.GameStates.Menu, game.currentState);
             Assert.True(game.isPaused);
             Assert.Same(player, game.title.player);
+            // The title's fade is see-through at a corner the menu leaves free, so the paused game shows.
+            Color[] fade = new Color[1];
+            game.title.fadedBackround.GetData(0, new Rectangle(0, 719, 1, 1), fade, 0, 1);
+            Assert.InRange(fade[0].A, 1, 254);
             Vector2 position = player.spritePosition;
 
             // For 600 ms the menu takes no choice, so the press that opened it selects nothing.
