@@ -76,13 +76,13 @@ namespace Notebook_Shooter
                 if (player.isPlaying)
                 {
                     // The player's hit circle is offset from their sprite position by (8, half the
-                    // texture height + 7), while the enemy's circle sits at the centre of its own
-                    // texture.
+                    // texture height + 7), while the enemy's circle sits on its position, where its
+                    // sprite is drawn centred.
                     mHead = new BoundingSphere(new Vector3(player.spritePosition.X + 8, player.spritePosition.Y +
                         player.spriteTexture.Height / 2 + 7, 0), 20);
 
-                    CollisionArea = new BoundingSphere(new Vector3(spritePosition.X + (spriteTexture.Width / 2),
-                       spritePosition.Y + (spriteTexture.Height / 2), 0), 20);
+                    CollisionArea = new BoundingSphere(new Vector3(spritePosition.X,
+                       spritePosition.Y, 0), 20);
 
                     if (mHead.Intersects(CollisionArea) && this.isVisible)
                     {

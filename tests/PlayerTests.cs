@@ -117,6 +117,13 @@ namespace Notebook_Shooter.Tests
         {
             yield return Harness.ToPlay(game, pad);
             Player player = game.player[0];
+            // Contact is judged where the enemy is drawn, centred on its position: one drawn just
+            // clear of the player's hit circle, up and to the left, does not touch.
+            yield return EnemyAhead(game, player, 0);
+            FirstEnemy(game).speed = 0;
+            FirstEnemy(game).spritePosition += new Vector2(8 - 30, player.spriteTexture.Height / 2 + 7 - 30);
+            yield return null;
+            Assert.Equal(3, player.lives);
             yield return EnemyAhead(game, player, 0);
             yield return null;
             Assert.Equal(2, player.lives);
