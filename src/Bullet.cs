@@ -255,7 +255,8 @@ namespace Notebook_Shooter
                             isVisible = false;
                         }
                         enemy.health -= damage;
-                        if (enemy.health <= 0)
+                        // An enemy the rocket's blast has already killed was paid for there.
+                        if (enemy.health <= 0 && enemy.isVisible)
                         {
                             // Money goes to the player who fired, using the index saved at firing
                             // time.
@@ -265,17 +266,18 @@ namespace Notebook_Shooter
                         break;
                     }
                 }
-                else if (isBoom)
+            }
+            // The explosion counts down once a frame, with or without enemies.
+            if (isBoom)
+            {
+                if (boomTimer > 0)
                 {
-                    if (boomTimer > 0)
-                    {
-                        boomTimer--;
-                    }
-                    else
-                    {
-                        isBoom = false;
-                        isVisible = false;
-                    }
+                    boomTimer--;
+                }
+                else
+                {
+                    isBoom = false;
+                    isVisible = false;
                 }
             }
 
@@ -285,7 +287,7 @@ namespace Notebook_Shooter
         /// <summary>
         /// Starts the explosion and deals damage once to every visible enemy within reach: radius
         /// 60 plus the enemy's 20, so centres up to 80 units apart. The enemy struck directly is
-        /// counted here and then again by the caller, taking damage twice.
+        /// counted here and then again by the caller, taking damage twice but paying once.
         /// </summary>
         public void rocketBoom(ref Engine game)
         {

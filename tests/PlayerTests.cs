@@ -236,7 +236,16 @@ namespace Notebook_Shooter.Tests
             yield return pad.Pull(3);
             yield return Harness.Until(() => !struck.isVisible, 60, "the rocket's hit");
             Assert.False(beside.isVisible);
-            Assert.True(player.money >= struck.worth + beside.worth);
+            Assert.Equal(struck.worth + beside.worth, player.money);
+
+            // The explosion lasts its 120 frames however many enemies the list holds, then frees
+            // the rocket.
+            Bullet rocket = player.bulletList.Find(b => b.isBoom);
+            game.waveSystem.pauseTimer = 1000;
+            game.enemyList.ForEach(e => e.isVisible = false);
+            yield return Harness.Frames(100);
+            Assert.True(rocket.isBoom);
+            yield return Harness.Until(() => !rocket.isVisible, 30, "the explosion to end");
         }
     }
 }
