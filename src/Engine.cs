@@ -426,6 +426,8 @@ namespace Notebook_Shooter
 
 
                 waveSystem.resetWaveSystem();
+                // The reset is no wave change, so the menu keeps its music.
+                oldWaveNumber = waveSystem.waveNumber;
 
                 title.menuType = TitleScreen.TypeOfMenu.Title;
                 title.menuState = TitleScreen.MenuStates.First;
@@ -757,7 +759,7 @@ namespace Notebook_Shooter
             }
             catch (Exception e)
             {
-
+                throw;
             }
         }
      
@@ -901,7 +903,7 @@ namespace Notebook_Shooter
             }
             catch (Exception e)
             {
-
+                throw;
             }
         }
         /// <summary>
