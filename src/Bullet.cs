@@ -44,7 +44,7 @@ namespace Notebook_Shooter
         /// Resets a pooled bullet for a new shot. A level outside 1 to 6 matches no case and keeps
         /// the previous shot's speed, damage and texture.
         /// </summary>
-        public void Shoost(Vector2 startPosition, Player.ammoType ammoType, float inRotation, int pistolLevel, int machineLevel, int shotgunLevel, int rocketLevel, int pIndex)
+        public void Shoot(Vector2 startPosition, Player.ammoType ammoType, float inRotation, int pistolLevel, int machineLevel, int shotgunLevel, int rocketLevel, int pIndex)
         {
             isRail = false;
             switch (ammoType)

@@ -276,7 +276,7 @@ namespace Notebook_Shooter
             {
                 if (!bullet.isVisible)
                 {
-                    bullet.Shoost(muzzle, currentWeapon, angle, pistolLevel, machineLevel, shotgunLevel, rocketLevel, index);
+                    bullet.Shoot(muzzle, currentWeapon, angle, pistolLevel, machineLevel, shotgunLevel, rocketLevel, index);
                     return;
                 }
             }
