@@ -320,7 +320,7 @@ namespace Notebook_Shooter
             // with the up-is-zero firing angle.
             spriteBatch.Draw(spriteTexture, new Rectangle((int)(spritePosition.X - camera.Position.X),
                 (int)(spritePosition.Y - camera.Position.Y), (spriteTexture.Width * 4) / 8, (spriteTexture.Height * 4) / 8),
-                null, Color.White, rotation - 1.5707964f, new Vector2(spriteTexture.Width / 2, spriteTexture.Height / 2), 0, 0.02f);
+                null, Color.White, rotation - MathHelper.PiOver2, new Vector2(spriteTexture.Width / 2, spriteTexture.Height / 2), 0, 0.02f);
 
             base.Draw(spriteBatch, camera);
         }

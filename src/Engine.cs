@@ -267,8 +267,8 @@ namespace Notebook_Shooter
             }
             else if (rand == 2)
             {
-                // Right edge: camera X + 1280, which matches BackBufferWidth.
-                return new Vector2(camera.positionValue.X + 1280, generator.Next(
+                // Right edge: camera X + BackBufferWidth.
+                return new Vector2(camera.positionValue.X + BackBufferWidth, generator.Next(
                     (int)camera.positionValue.Y, (int)camera.positionValue.Y + BackBufferHeight));
             }
             else if (rand == 3)
@@ -280,10 +280,10 @@ namespace Notebook_Shooter
             }
             else if (rand == 4)
             {
-                // Bottom edge: camera Y + 720, which matches BackBufferHeight.
+                // Bottom edge: camera Y + BackBufferHeight.
                 return new Vector2(generator.Next((int)camera.positionValue.X,
                     (int)camera.positionValue.X + BackBufferWidth),
-                    camera.positionValue.Y + 720);
+                    camera.positionValue.Y + BackBufferHeight);
             }
             else
             {
