@@ -20,7 +20,7 @@ namespace Notebook_Shooter
         public Vector2 direction;
         public bool isVisible;
 
-        public BoundingSphere mHead;
+        public BoundingSphere targetArea;
         public BoundingSphere CollisionArea;
 
         public virtual void LoadContent(ContentManager contentManager)

@@ -241,10 +241,10 @@ namespace Notebook_Shooter
                 {
                     // Enemy hit radius 20 and bullet radius 6 means a hit registers when the
                     // centres are within 26 units.
-                    mHead = new BoundingSphere(new Vector3(enemy.spritePosition.X, enemy.spritePosition.Y, 0), 20);
+                    targetArea = new BoundingSphere(new Vector3(enemy.spritePosition.X, enemy.spritePosition.Y, 0), 20);
                     CollisionArea = new BoundingSphere(new Vector3(spritePosition.X, spritePosition.Y, 0), 6);
 
-                    if (mHead.Intersects(CollisionArea))
+                    if (targetArea.Intersects(CollisionArea))
                     {
                         if (typeOfAmmo == Player.ammoType.Rocket)
                         {
@@ -298,10 +298,10 @@ namespace Notebook_Shooter
             {
                 if (enemy.isVisible)
                 {
-                    mHead = new BoundingSphere(new Vector3(enemy.spritePosition.X, enemy.spritePosition.Y, 0), 20);
+                    targetArea = new BoundingSphere(new Vector3(enemy.spritePosition.X, enemy.spritePosition.Y, 0), 20);
                     CollisionArea = new BoundingSphere(new Vector3(spritePosition.X, spritePosition.Y, 0), 60);
 
-                    if (mHead.Intersects(CollisionArea))
+                    if (targetArea.Intersects(CollisionArea))
                     {
                         enemy.health -= damage;
                         if (enemy.health <= 0)

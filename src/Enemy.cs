@@ -78,13 +78,13 @@ namespace Notebook_Shooter
                     // The player's hit circle is offset from their sprite position by (8, half the
                     // texture height + 7), while the enemy's circle sits on its position, where its
                     // sprite is drawn centred.
-                    mHead = new BoundingSphere(new Vector3(player.spritePosition.X + 8, player.spritePosition.Y +
+                    targetArea = new BoundingSphere(new Vector3(player.spritePosition.X + 8, player.spritePosition.Y +
                         player.spriteTexture.Height / 2 + 7, 0), 20);
 
                     CollisionArea = new BoundingSphere(new Vector3(spritePosition.X,
                        spritePosition.Y, 0), 20);
 
-                    if (mHead.Intersects(CollisionArea) && this.isVisible)
+                    if (targetArea.Intersects(CollisionArea) && this.isVisible)
                     {
                         // Touching an invincible but visible player still removes the enemy
                         // without killing the player.
