@@ -228,12 +228,8 @@ namespace Notebook_Shooter
 
         void SignedInGamer_SignedIn(object sender, SignedInEventArgs e)
         {
-            GamerProfile profile = e.Gamer.GetProfile();
-            Texture2D gamerPicture = profile.GamerPicture;
-            string gamertag = e.Gamer.Gamertag;
-
             // PlayerIndex is 0 to 3, matching the four HUD name slots.
-            hud.gamerTag[(int)e.Gamer.PlayerIndex] = gamertag;
+            hud.gamerTag[(int)e.Gamer.PlayerIndex] = e.Gamer.Gamertag;
         }
 
         void SignedInGamer_SignedOut(object sender, SignedOutEventArgs e)
@@ -757,7 +753,7 @@ namespace Notebook_Shooter
                 }
                 base.Update(gameTime);
             }
-            catch (Exception e)
+            catch (Exception)
             {
                 throw;
             }
@@ -901,7 +897,7 @@ namespace Notebook_Shooter
 
                 base.Draw(gameTime);
             }
-            catch (Exception e)
+            catch (Exception)
             {
                 throw;
             }

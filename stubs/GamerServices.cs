@@ -7,7 +7,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using Microsoft.Xna.Framework;
-using Microsoft.Xna.Framework.Graphics;
 
 namespace Microsoft.Xna.Framework.GamerServices
 {
@@ -16,12 +15,6 @@ namespace Microsoft.Xna.Framework.GamerServices
     public class GamerPresence
     {
         public GamerPresenceMode PresenceMode { get; set; }
-    }
-
-    public class GamerProfile
-    {
-        // The stand-in has no gamer pictures.
-        public Texture2D GamerPicture { get { return null; } }
     }
 
     public class Gamer
@@ -41,11 +34,6 @@ namespace Microsoft.Xna.Framework.GamerServices
 
         public PlayerIndex PlayerIndex { get; internal set; }
         public GamerPresence Presence { get; } = new GamerPresence();
-
-        public GamerProfile GetProfile()
-        {
-            return new GamerProfile();
-        }
 
         internal static void RaiseSignedIn(SignedInGamer gamer)
         {
